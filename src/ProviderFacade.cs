@@ -39,6 +39,36 @@ namespace PrinoVex.Web.ProviderFacade
         {
             return UserProviderInstance.GetUserMetaData(UserItem);
         }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IProviderFacade Initialize(IAuthenticator Authenticator)
+        {
+            this.Authenticator = Authenticator;
+            UserEmailID = Authenticator.AuthenticationConfig.UserID;
+            UserProviderInstance.SetAuthenticator(Authenticator);
+            return this;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void SetUserAuthenticator(IAuthenticator Authenticator)
+        {
+            UserProviderInstance.SetAuthenticator(Authenticator);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public UserItem ReadUser(ProviderSelect ProviderSelect)
+        {
+            ProviderSelect.SelectionFields ??= UserIdSelectionFields;
+            return UserProviderInstance.Read(ProviderSelect);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public IPageIterator<UserItem> ReadUsers(ProviderQuery ProviderQuery)
+        {
+            ProviderQuery.SelectionFields ??= UserSelectionFields;
+            return UserProviderInstance.Read(ProviderQuery);
+        }
+
         /// <summary>
         /// Each provider builds its user services here from the email, signing that user in.
         /// </summary>

@@ -1,0 +1,1 @@
+PrinoVex.Web.Stubs.CloudService.Start(args).Lifetime.ApplicationStopping.WaitHandle.WaitOne();
