@@ -52,8 +52,8 @@ namespace PrinoVex.Web.ProviderFacade
         /// a single one.
         /// </summary>
         IPageIterator<ContactItem> ReadContact(ProviderQuery ProviderQuery);
-        ContactItem Write(ContactItem CalendarItem);
-        Dictionary<string, ContactItem> Write(List<ContactItem> CalendarItems);
+        ContactItem Write(ContactItem ContactItem);
+        Dictionary<string, ContactItem> Write(List<ContactItem> ContactItems);
         FolderItem ReadContactFolder(ProviderSelect ProviderSelect);
         IPageIterator<FolderItem> ReadContactFolder(ProviderQuery ProviderQuery);
         FolderItem WriteContactFolder(FolderItem FolderItem);
