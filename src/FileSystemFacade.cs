@@ -18,9 +18,9 @@ namespace PrinoVex.Web.ProviderFacade
             UserAuthenticator.Initialize(AuthenticationConfig.DeserializeFromJSonString(Authenticator.AuthenticationConfig.SerializeToJSonString())
                             .SetUserID(UserEmailID)
                             .SetIsAdminUser(false)).Authenticate();
-            FilesystemUserService Us = new FilesystemUserService();
-            Us.Initialize(UserAuthenticator);
-            return Us;
+            FilesystemUserService UserService = new FilesystemUserService();
+            UserService.Initialize(UserAuthenticator);
+            return UserService;
         }
     }
 }
